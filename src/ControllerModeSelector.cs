@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class ControllerModeSelector : MonoBehaviour {        
+    
+    private TapController _tapController;
+    private JoystickController _joystickController;
+
+    [SerializeField]
+    private ControlMode _controlMode;
+
+    public ControlMode ControlMode
+    {
+        get { return _controlMode; }
+        set
+        {
+            // Reacts only to a real change.
+            if (_controlMode != value)
+            {
+                _controlMode = value;                
+                ChangeControlMode(_controlMode);
+            }
+        }
+    }
+    private void Start()
+    {
+        _tapController = GetComponent<TapController>();
+        _joystickController = GetComponent<JoystickController>();
+        
+        // The serialized value never goes through the setter, so the mode is applied here once.
+        ChangeControlMode(_controlMode);
+    }
+
+    private void ChangeControlMode(ControlMode mode)
+    {        
+        // This only enables the matching controller and never disables the other one. Unknown
+        // modes fall back to tap. A missing component is skipped.
+        switch (mode)
+        {
+            case ControlMode.TapToMove:
+            default:
+                if (_tapController != null)
+                    _tapController.enabled = true;
+                break;
+            case ControlMode.JoysticsVisibleMR:
+            case ControlMode.JoysticsInvisibleMR:
+                if (_joystickController != null)
+                    _joystickController.enabled = true;
+                break;
+        }
+    }
+}

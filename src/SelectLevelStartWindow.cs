@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnibillFree;
+using UnibillSamples;
+
+public class SelectLevelStartWindow : Window
+{
+	public tk2dUIItem BackButton;
+	
+	public SelectLevelStartWindow ()
+	{}
+		
+	// Use this for initialization
+	public void Start () 
+	{
+		BackButton.OnClick += delegate{
+			Back();
+
+		};
+	}
+}
