@@ -26,7 +26,8 @@ public class ControllerModeSelector : MonoBehaviour {
         _tapController = GetComponent<TapController>();
         _joystickController = GetComponent<JoystickController>();
         
-        // The serialized value never goes through the setter, so the mode is applied here once.
+        // The mode stored in Settings replaces the serialized one and is applied here once.
+        _controlMode = (ControlMode)PlayerInformation.SharedInformation.ControlType;
         ChangeControlMode(_controlMode);
     }
 

@@ -107,12 +107,10 @@ public class InventoryView : MonoBehaviour
             // its position in the inventory list.
             if (item.Count != 0)
             {
-                // Lookup is by the cell's Index field, but the write uses the array slot; both
-                // agree only while Cells[i].Index equals i.
                 var cell = Cells.FirstOrDefault(it => it.Index == index);
                 if (cell != null)
                 {
-                    Cells[index].SetContent(item);
+                    cell.SetContent(item);
                 }
                 else
                 {

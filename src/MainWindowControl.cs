@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnibillSamples;
 
 public class MainWindowControl : Window
 {
@@ -68,8 +67,8 @@ public class MainWindowControl : Window
 					Unibiller.CreditBalance ("Shield", 0);
 					Unibiller.CreditBalance ("Tip", 3);
 
-					// The flag changes only in memory here; it persists once some Save call runs.
 					PlayerInformation.SharedInformation.FirstLaunch = false;
+					PlayerInformation.SharedInformation.Save();
 				}
 			}
 		};

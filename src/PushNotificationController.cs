@@ -5,7 +5,7 @@ using System;
 
 public class PushNotificationController : MonoBehaviour {
 	
-	private const string serverUrl = "http://203.0.113.10:8000/subscribe";
+	public string serverUrl = "http://203.0.113.10:8000/subscribe";
 	
 	public void Start()
 	{

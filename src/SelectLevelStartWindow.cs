@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnibillFree;
-using UnibillSamples;
 
 public class SelectLevelStartWindow : Window
 {

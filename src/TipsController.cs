@@ -1,4 +1,5 @@
 using BuildinApi;
+using HutongGames.PlayMaker;
 using System;
 using System.Collections;
 using System.Collections.Generic;
