@@ -151,7 +151,7 @@ public class SaveManager : MonoBehaviour {
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes( content );
         // FileMode.Create truncates any earlier save.
         using ( FileStream stream = new FileStream(Application.persistentDataPath + "/save.sv", FileMode.Create, FileAccess.Write, FileShare.None, 256, true ) ) {
-            stream.BeginWrite( bytes, 0, bytes.Length, WriteCallback, null );
+            stream.EndWrite( stream.BeginWrite( bytes, 0, bytes.Length, WriteCallback, null ) );
         }
     }
 

@@ -1,0 +1,6 @@
+public enum ControlMode
+{
+    TapToMove,
+    JoysticsVisibleMR,
+    JoysticsInvisibleMR
+}

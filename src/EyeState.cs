@@ -1,0 +1,6 @@
+public enum EyeState
+{
+    Open,
+    Closed,
+    Hide
+}
