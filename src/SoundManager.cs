@@ -121,7 +121,7 @@ public class SoundManager : MonoBehaviour{
 	
 	public void PlayEffect2D(AudioClip clip, float volume = 1, bool isImportant = false, bool isLooped = false, Action onComplete = null)
 	{
-		// The check is strictly greater, so with MaxEffects 3 up to five non-important effects can
+		// The check is strictly greater, so with MaxEffects 3 up to four non-important effects can
 		// start before blocking.
 		if(_currentEffects>MaxEffects && !isImportant)
 		{

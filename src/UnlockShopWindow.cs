@@ -15,7 +15,7 @@ public class UnlockShopWindow : Window
     public void Unlock(PurchaseEvent obj)
     {
         if(UnlockController.CheckUnlock())
-            CloseWindow();
+            Back();
     }
 
     void OnDestroy()

@@ -172,7 +172,7 @@ public class MenuTests : GameTest
         Unibiller.RecordPurchaseForTest("full_game");
         Host.Run(1.1f);
         Assert.False(unlockButton.activeSelf);
-        Assert.NotEqual(Shown, At("Unlock"));
+        Assert.Equal(Shown, At("MainWindow"));
         Application.LoadLevel("menu");
         Host.Run(0.1f);
         Assert.False(Find("MainWindow/Unlock").activeSelf);
