@@ -83,8 +83,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => P[key] = value;
         public static void SetString(string key, string value) => P[key] = value ?? "";
         public static bool HasKey(string key) => P.ContainsKey(key);
-        public static void DeleteKey(string key) => P.Remove(key);
-        public static void DeleteAll() => P.Clear();
     }
 
     public static class Resources

@@ -108,22 +108,20 @@ namespace UnityEngine
     {
         internal static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>();
         internal static readonly Queue<Vector2> taps = new Queue<Vector2>();
-        static bool down, up, held;
+        static bool down, held;
         public static Vector3 mousePosition { get; private set; }
 
         internal static void Begin()
         {
             keys = pendingKeys; pendingKeys = new HashSet<KeyCode>();
-            down = up = false;
-            if (held) { up = true; held = false; }
+            down = false;
+            if (held) held = false;
             else if (taps.Count > 0) { mousePosition = taps.Dequeue(); down = held = true; }
         }
-        internal static void Reset() { pendingKeys.Clear(); keys.Clear(); taps.Clear(); down = up = held = false; mousePosition = Vector3.zero; }
+        internal static void Reset() { pendingKeys.Clear(); keys.Clear(); taps.Clear(); down = held = false; mousePosition = Vector3.zero; }
 
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
-        public static bool GetMouseButtonUp(int button) => button == 0 && up;
-        public static bool GetMouseButton(int button) => button == 0 && held;
     }
 
     public static class Screen

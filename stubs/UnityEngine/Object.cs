@@ -54,7 +54,6 @@ namespace UnityEngine
             for (int i = 0; i < found.Count; i++) arr.SetValue(found[i], i);
             return (Object[])arr;
         }
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
     }
 
     public sealed class GameObject : Object

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         [SerializeField] Vector3 m_Position;
         [SerializeField] Quaternion m_Rotation = Quaternion.identity;
-        [SerializeField] Vector3 m_Scale = Vector3.one;
         [System.NonSerialized] Transform _parent;
         [System.NonSerialized] internal readonly List<Transform> children = new List<Transform>();
 
@@ -40,7 +39,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get => m_Position; set => m_Position = value; }
         public Quaternion localRotation { get => m_Rotation; set => m_Rotation = Quaternion.Normalize(value); }
-        public Vector3 localScale { get => m_Scale; set => m_Scale = value; }
         public Vector3 localEulerAngles { get => m_Rotation.eulerAngles; set => m_Rotation = Quaternion.Euler(value); }
 
         public Vector3 position
@@ -61,15 +59,13 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public Vector3 TransformPoint(Vector3 p)
         {
-            Vector3 v = m_Position + m_Rotation * Vector3.Scale(m_Scale, p);
+            Vector3 v = m_Position + m_Rotation * p;
             return _parent == null ? v : _parent.TransformPoint(v);
         }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (_parent != null) p = _parent.InverseTransformPoint(p);
-            Vector3 v = Quaternion.Inverse(m_Rotation) * (p - m_Position);
-            return new Vector3(Div(v.x, m_Scale.x), Div(v.y, m_Scale.y), Div(v.z, m_Scale.z));
+            return Quaternion.Inverse(m_Rotation) * (p - m_Position);
         }
-        static float Div(float a, float b) => b == 0 ? 0 : a / b;
     }
 }
