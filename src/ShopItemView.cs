@@ -90,5 +90,10 @@ public class ShopItemView : MonoBehaviour
             Count.text = String.Format(text, c); 
             GameObject.Find("TipsController").GetComponent<TipsController>().UpdateBallance();
 		}
+		else
+		{
+            GameObject.Find("DefenceController").GetComponent<DefenceController>().UpdateBallance();
+            GameObject.Find("TipsController").GetComponent<TipsController>().UpdateBallance();
+		}
 	}
 }

@@ -187,6 +187,8 @@ public class LevelTests : GameTest
         Unibiller.CreditBalance("Gold", 150);
         Level(0);
         Click("Shop/Both");
+        Assert.Equal("1", Find<tk2dTextMesh>("HUD/Shield/Balance").text);
+        Assert.Equal("1", Find<tk2dTextMesh>("HUD/Tip/Balance").text);
         Click("Shop/Shield");
         Click("Shop/Tip");
         Assert.Equal(0, Unibiller.GetCurrencyBalance("Gold"));
