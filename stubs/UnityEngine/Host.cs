@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the host-facing Host class and Application, Time, Input, Screen.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace UnityEngine
@@ -14,7 +15,9 @@ namespace UnityEngine
             set { dataPath = value; PlayerPrefs.Reload(); }
         }
         public static RuntimePlatform Platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        public static SystemLanguage SystemLanguage { get; set; } = SystemLanguage.English;
+        // Starts as the machine's UI language, as a device reports its own; Reset sets English.
+        public static SystemLanguage SystemLanguage { get; set; } =
+            Enum.TryParse(CultureInfo.CurrentUICulture.EnglishName.Split(' ')[0], out SystemLanguage l) ? l : SystemLanguage.English;
         public static bool QuitRequested { get; internal set; }
 
         public static void RegisterLevel(string name, Action build)
