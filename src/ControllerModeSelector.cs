@@ -33,19 +33,23 @@ public class ControllerModeSelector : MonoBehaviour {
 
     private void ChangeControlMode(ControlMode mode)
     {        
-        // This only enables the matching controller and never disables the other one. Unknown
-        // modes fall back to tap. A missing component is skipped.
+        // Enables the matching controller and disables the other one. Unknown modes fall back to
+        // tap. A missing component is skipped.
         switch (mode)
         {
             case ControlMode.TapToMove:
             default:
                 if (_tapController != null)
                     _tapController.enabled = true;
+                if (_joystickController != null)
+                    _joystickController.enabled = false;
                 break;
             case ControlMode.JoysticsVisibleMR:
             case ControlMode.JoysticsInvisibleMR:
                 if (_joystickController != null)
                     _joystickController.enabled = true;
+                if (_tapController != null)
+                    _tapController.enabled = false;
                 break;
         }
     }

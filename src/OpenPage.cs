@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class OpenPage : MonoBehaviour
@@ -12,23 +13,28 @@ public class OpenPage : MonoBehaviour
 	    {
             // Each click starts again from the first page.
             index = 0;
-	        Open();
+	        StartCoroutine(Open());
 	    };
     }
 
-    private void Open()
+    private IEnumerator Open()
     {
         if (index >= Pages.Length)
         {
-            return;
+            yield break;
         }
-        var previousTime = Time.timeSinceLevelLoad;
+        var previousTime = Time.realtimeSinceStartup;
         Application.OpenURL(Pages[index]);
-        // If under a second passed around OpenURL, the next page is tried.
-        if (Time.timeSinceLevelLoad - previousTime <= 1)
+        // An app that opens the page pauses the game, so once half a second of frames has run, over
+        // a second has passed; under a second means nothing opened it, and the next page is tried.
+        while (Time.realtimeSinceStartup - previousTime < 0.5f)
+        {
+            yield return null;
+        }
+        if (Time.realtimeSinceStartup - previousTime <= 1)
         {
             index++;
-            Open();
+            StartCoroutine(Open());
         }
     }
 }

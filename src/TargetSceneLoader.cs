@@ -58,7 +58,7 @@ public class TargetSceneLoader : MonoBehaviour
     IEnumerator loadAdditive()
     {
         Debug.LogWarning("ASYNC LOAD STARTED - DO NOT EXIT PLAY MODE UNTIL SCENE LOADS... UNITY WILL CRASH");
-        async = Application.LoadLevelAsync(TemporaryInformation.SharedInformation.TargetLevelName);
+        async = Application.LoadLevelAdditiveAsync(TemporaryInformation.SharedInformation.TargetLevelName);
         async.allowSceneActivation = false;
         yield return async;        
     }

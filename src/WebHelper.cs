@@ -25,15 +25,24 @@ public class WebHelper
             {
                 try
                 {
-                    var webResponse = (HttpWebResponse)request.EndGetResponse(req);
-                    var responseStream = webResponse.GetResponseStream();
-                    var streamReader = new System.IO.StreamReader(responseStream);
+                    using var webResponse = (HttpWebResponse)request.EndGetResponse(req);
+                    using var responseStream = webResponse.GetResponseStream();
+                    using var streamReader = new System.IO.StreamReader(responseStream);
                     var response = streamReader.ReadToEnd();
-                    // Raised only when a handler is attached and the response body was read. Any
-                    // exception means no event at all.
+                    // Raised only when a handler is attached and the response body was read.
                     if (Response != null)
                     {
                         Response(webResponse, response);
+                    }
+                }
+                catch (WebException e)
+                {
+                    // A failed request (network error, error status, timeout) raises Response too:
+                    // with the error status's response, or null when none came, and the error's text.
+                    using var errorResponse = e.Response as HttpWebResponse;
+                    if (Response != null)
+                    {
+                        Response(errorResponse, e.Message);
                     }
                 }
                 catch (Exception)
@@ -87,12 +96,13 @@ public class WebHelper
     public static void ShareEmail(string addres = "", string subject = "", string body = "")
     {
         var sb = new StringBuilder();
-        // Opens the default mail client. The address is always included and escaped.
+        // Opens the default mail client. The address is always included and escaped; the subject and
+        // body are escaped with %20 for a space, as mail links read them.
         sb.Append("mailto:?to=" + WWW.EscapeURL(addres));
         if (subject != string.Empty)
-            sb.Append("&subject=" + subject);
+            sb.Append("&subject=" + Uri.EscapeDataString(subject));
         if (body != string.Empty)
-            sb.Append("&body=" + body);
+            sb.Append("&body=" + Uri.EscapeDataString(body));
         Debug.Log(sb.ToString());
         Application.OpenURL(sb.ToString());
     }

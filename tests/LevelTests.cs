@@ -29,6 +29,9 @@ public class LevelTests : GameTest
         Level(type);
         Assert.Equal(type == 0, Find<TapController>("Player").enabled);
         Assert.Equal(type == 1, Find<JoystickController>("Player").enabled);
+        Find<ControllerModeSelector>("Player").ControlMode = (ControlMode)(1 - type);
+        Assert.Equal(type == 1, Find<TapController>("Player").enabled);
+        Assert.Equal(type == 0, Find<JoystickController>("Player").enabled);
     }
 
     [Fact]

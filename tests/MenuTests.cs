@@ -116,6 +116,19 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void AdditiveLoadingKeepsTheCurrentLevel()
+    {
+        Start("menu");
+        TemporaryInformation.SharedInformation.TargetLevelName = "Comics0";
+        var loader = new GameObject("Additive").AddComponent<TargetSceneLoader>();
+        loader.enabled = false;
+        loader.StartLoadingAdditive();
+        Host.Run(0.1f);
+        Assert.NotNull(Find("MainWindow"));
+        Assert.NotNull(Find("Comics"));
+    }
+
+    [Fact]
     public void ComicsPanelsFadeWithTextAndSoundAClickSkipsThenTheLevelLoads()
     {
         Start("Comics0");

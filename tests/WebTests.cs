@@ -71,7 +71,7 @@ public class WebTests : GameTest
     }
 
     [Fact]
-    public void SendWebResponseHandsTheBodyToResponseAndNothingOnAnError()
+    public void SendWebResponseHandsTheBodyToResponseAndTheErrorOnAFailure()
     {
         string header = null;
         var bodies = new List<string>();
@@ -81,18 +81,18 @@ public class WebTests : GameTest
             var web = new WebHelper();
             web.Response += (response, text) => { bodies.Add((int)response.StatusCode + " " + text); raised.Release(); };
             web.SendWebResponse(url + "fail", new WebHeaderCollection());
-            Assert.True(answered.Wait(5000));
+            Assert.True(answered.Wait(5000) && raised.Wait(5000));
             web.SendWebResponse(url + "ok", new WebHeaderCollection { { "X-Game", "horror" } });
             Assert.True(raised.Wait(5000));
         }
-        Assert.Equal(new[] { "200 hello" }, bodies);
+        Assert.Equal(new[] { "500 The remote server returned an error: (500) Internal Server Error.", "200 hello" }, bodies);
         Assert.Equal("horror", header);
     }
 
     [Theory]
     [InlineData("Facebook", "http://www.facebook.com/dialog/feed?app_id=YOUR_FACEBOOK_APP_ID&link=http%3a%2f%2fwww.horrorgame.example%2f&picture=http%3a%2f%2fwww.horrorgame.example%2fimages%2flogo.jpg&name=App+name&caption=Test+caption&redirect_uri=http%3a%2f%2fwww.horrorgame.example%2fredirect.html")]
     [InlineData("Twitter", "http://twitter.com/intent/tweet?text=Test+text&url=http%3a%2f%2fbit.ly%2fWJ34Qc&lang=en&original_referer=http%3a%2f%2fwww.horrorgame.example%2fredirect.html")]
-    [InlineData("Email", "mailto:?to=&subject=Slender saga&body=Test body")]
+    [InlineData("Email", "mailto:?to=&subject=Slender%20saga&body=Test%20body")]
     public void ShareButtonsOpenTheirEscapedLink(string button, string link)
     {
         Start("menu");
@@ -102,12 +102,17 @@ public class WebTests : GameTest
     }
 
     [Fact]
-    public void SiteOpensEachPageThatReturnsAtOnceAndStartsAgainOnTheNextClick()
+    public void SiteTriesTheNextPageOnlyWhenNoAppOpenedThePageAndStartsAgainOnTheNextClick()
     {
         Start("menu");
         Click("Share/Site");
+        Host.Run(1);
         Click("Share/Site");
+        // An app opens the page: the game is paused for two seconds.
+        var realtime = typeof(Time).GetField("realD", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+        realtime.SetValue(null, (double)realtime.GetValue(null) + 2);
+        Host.Run(1);
         string[] pages = { "OpenURL: http://www.horrorgame.example/", "OpenURL: http://www.horrorgame.example/games.html" };
-        Assert.Equal(pages.Concat(pages), Output.ToString().Split(Environment.NewLine).Where(l => l.StartsWith("OpenURL")));
+        Assert.Equal(pages.Append(pages[0]), Output.ToString().Split(Environment.NewLine).Where(l => l.StartsWith("OpenURL")));
     }
 }

@@ -300,20 +300,21 @@ namespace UnityEngine
                 {
                     pendingAsync = null;
                     pendingLevel = op.level;
-                    LoadNow();
+                    LoadNow(op.additive);
                     op.prog = 1; op.done = true;
                 }
             }
             LoadNow();
         }
 
-        static void LoadNow()
+        // An additive load keeps what the current level holds.
+        static void LoadNow(bool additive = false)
         {
             if (pendingLevel < 0) return;
             int index = pendingLevel;
             pendingLevel = -1;
             foreach (var go in objects.ToArray())
-                if (!go.destroyed && go.transform.parent == null && !go.keep) DestroyNow(go);
+                if (!additive && !go.destroyed && go.transform.parent == null && !go.keep) DestroyNow(go);
             var survivors = Behaviours().ToArray();
             loadedLevel = index;
             Time.levelStart = Time.timeD;

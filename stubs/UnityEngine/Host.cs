@@ -74,6 +74,12 @@ namespace UnityEngine
             if (op.level >= 0) Engine.pendingAsync = op;
             return op;
         }
+        public static AsyncOperation LoadLevelAdditiveAsync(string name)
+        {
+            var op = LoadLevelAsync(name);
+            op.additive = true;
+            return op;
+        }
         public static int loadedLevel => Engine.loadedLevel;
         public static string loadedLevelName => Engine.loadedLevel < 0 ? "" : Engine.levels[Engine.loadedLevel].name;
         public static string persistentDataPath { get { Directory.CreateDirectory(Host.PersistentDataPath); return Host.PersistentDataPath; } }

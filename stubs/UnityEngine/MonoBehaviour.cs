@@ -48,6 +48,7 @@ namespace UnityEngine
         internal bool done;
         internal float prog;
         internal int level;
+        internal bool additive;
         public bool isDone => done;
         public float progress => prog;
         public bool allowSceneActivation { get; set; } = true;
