@@ -192,8 +192,6 @@ public static class Levels
         var eye = Obj("Eye", hud.transform).AddComponent<EyeController>();
         eye.Open = Sprite("Open", eye.transform, "eye_open").gameObject;
         eye.Closed = Sprite("Closed", eye.transform, "eye_closed").gameObject;
-        eye.Open.SetActive(false);
-        eye.Closed.SetActive(false);
         Text("Message", hud.transform, "").gameObject.AddComponent<ShowTextAction>();
 
         var pause = Obj("PauseMenu", null, 100000, 100000, 0).AddComponent<PauseController>();
@@ -460,11 +458,12 @@ public class FsmActions : MonoBehaviour
         FsmVariables.GlobalVariables.FindFsmInt("CheckpointCurrent").Value = value;
     }
 
-    // A web request as an FSM action would make it; the answer comes on another thread.
+    // A web request as an FSM action would make it; the answer, or the failure, comes on another thread.
     public void Fetch(string url)
     {
         var web = new WebHelper();
-        web.Response += (response, text) => Debug.Log("Response " + (int)response.StatusCode + " from " + url + ": " + text.Length + " characters");
+        web.Response += (response, text) => Debug.Log(response == null ? "No response from " + url + ": " + text
+            : "Response " + (int)response.StatusCode + " from " + url + ": " + text.Length + " characters");
         web.SendWebResponse(url, new System.Net.WebHeaderCollection());
     }
 

@@ -12,7 +12,7 @@ public class EyeController : MonoBehaviour
 
     public GameObject Closed;
 
-    private EyeState _currentState = EyeState.Hide;
+    private EyeState? _currentState;
 
     void Awake()
     {
@@ -29,8 +29,7 @@ public class EyeController : MonoBehaviour
     // Use this for initialization
 	void Start ()
 	{
-        // _currentState already starts as Hide, so this call returns at once and does not
-        // deactivate Open or Closed.
+        // No state is set before this, so Open and Closed are deactivated here.
         SetState(EyeState.Hide);
 	}
 

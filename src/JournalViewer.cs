@@ -19,7 +19,20 @@ public class JournalItemView : MonoBehaviour
 
 	// Use this for initialization
 	void Start () {
-	
+        // Added once; it reads ItemModel at click time, and a hidden row has none.
+        Item.OnClick += () =>
+        {
+            if (ItemModel != null && ItemModel.Unlocked)
+            {
+                Content.text = ItemModel.Item.Text;
+            }
+            else
+            {
+                Content.text = string.Empty;
+            }
+            Content.Commit();
+            StartCoroutine(CalculateLength());
+        };
 	}
 
     public void Refresh()
@@ -32,22 +45,6 @@ public class JournalItemView : MonoBehaviour
         {
             Text.text = "???";
         }
-
-        // A handler is added on every Refresh, so repeated tab loads stack handlers on the same
-        // item; each reads ItemModel at click time.
-        Item.OnClick += () =>
-        {
-            if (ItemModel.Unlocked)
-            {
-                Content.text = ItemModel.Item.Text;
-            }
-            else
-            {
-                Content.text = string.Empty;
-            }
-            Content.Commit();
-            StartCoroutine(CalculateLength());
-        };
     }
 
     IEnumerator CalculateLength()
@@ -64,6 +61,7 @@ public class JournalItemView : MonoBehaviour
     public void Hide()
     {
         Text.text = string.Empty;
+        ItemModel = null;
     }
 }
 
@@ -74,10 +72,10 @@ public class JournalManager : MonoBehaviour
     {
         get
         {
-            if (_inventory == null)
+            if ((object)_inventory == null)
             {
                 // Created with new rather than AddComponent, so it is not attached to any
-                // GameObject; only its plain methods are used.
+                // GameObject and compares equal to null; only its plain methods are used.
                 _inventory = new JournalManager();
             }
             return _inventory;

@@ -34,8 +34,7 @@ public class JoystickController : MonoBehaviour
 	        {
 	            Camera.main.transform.Rotate(-1*RotationSpeed * Time.deltaTime * vect.y, 0f, 0f);
 	        }
-
-	        if (Camera.main.transform.localEulerAngles.x > 180f)
+	        else if (Camera.main.transform.localEulerAngles.x > 180f)
 	        {
                 Camera.main.transform.Rotate(-1 * RotationSpeed * Time.deltaTime * vect.y, 0f, 0f);
 	        }

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 
 public class ObbDownloader : MonoBehaviour
 {
+	private bool noStorage;
+
 	private void Start()
 	{
 		// Off Android there is no expansion file to wait for, so the first scene loads at once.
@@ -15,10 +17,10 @@ public class ObbDownloader : MonoBehaviour
 		}
 
 		string expPath = GooglePlayDownloader.GetExpansionFilePath();
-		// With no storage path no coroutine starts, so the scene stays here.
+		// With no storage path no coroutine starts, so the scene stays here and OnGUI shows why.
 		if (expPath == null)
 		{							
-			GUI.Label(new Rect(10, 10, Screen.width-10, 20), "External storage is not available!");
+			noStorage = true;
             UnityEngine.Debug.Log("External storage is not available!");			
 		}
 		else
@@ -33,6 +35,13 @@ public class ObbDownloader : MonoBehaviour
 			}
 			StartCoroutine( CoroutineLoadLevel() );
 		}
+	}
+
+	// GUI calls work only inside OnGUI.
+	private void OnGUI()
+	{
+		if (noStorage)
+			GUI.Label(new Rect(10, 10, Screen.width-10, 20), "External storage is not available!");
 	}
 	
 	/// <summary>
