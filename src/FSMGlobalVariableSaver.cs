@@ -68,46 +68,45 @@ public class FSMGlobalVariableSaver : MonoBehaviour, ISaveable
     }
     public string Serialize()
     {
-        var a = new BoolVariableFormat[BoolVariables.Length];
+        var boolVars = new BoolVariableFormat[BoolVariables.Length];
         for (int i = 0; i < BoolVariables.Length; i++)
         {
-            var boolVariables = FsmVariables.GlobalVariables.FindFsmBool(BoolVariables[i]);
+            var boolVariable = FsmVariables.GlobalVariables.FindFsmBool(BoolVariables[i]);
             // Missing variables leave a null slot in the array, which Deserialize skips.
-            if (boolVariables.IsNone)
+            if (boolVariable.IsNone)
                 continue;
-            a[i] = new BoolVariableFormat() {Name = BoolVariables[i], Value = boolVariables.Value};
+            boolVars[i] = new BoolVariableFormat() {Name = BoolVariables[i], Value = boolVariable.Value};
         }
 
-        var b = new IntVariableFormat[IntVariables.Length];
+        var intVars = new IntVariableFormat[IntVariables.Length];
         for (int i = 0; i < IntVariables.Length; i++)
         {
-            var boolVariables = FsmVariables.GlobalVariables.FindFsmInt(IntVariables[i]);
-            if (boolVariables.IsNone)
+            var intVariable = FsmVariables.GlobalVariables.FindFsmInt(IntVariables[i]);
+            if (intVariable.IsNone)
                 continue;
-            b[i] = new IntVariableFormat() { Name = IntVariables[i], Value = boolVariables.Value };
+            intVars[i] = new IntVariableFormat() { Name = IntVariables[i], Value = intVariable.Value };
         }
-        var val = new VariableFormat() { Bools = a, Ints = b};
+        var format = new VariableFormat() { Bools = boolVars, Ints = intVars};
 
-        var res = JsonMapper.ToJson(val);
-        return res;
+        return JsonMapper.ToJson(format);
     }
     public void Deserialize(string node)
     {
         Debug.Log(node);
         // Arrays keep the null slots written by Serialize, hence the null checks below.
-        var val = JsonMapper.ToObject<VariableFormat>(node);
-        foreach (var boolVariableFormat in val.Bools)
+        var format = JsonMapper.ToObject<VariableFormat>(node);
+        foreach (var boolVariableFormat in format.Bools)
         {
             if (boolVariableFormat == null)
                 continue;
             FsmVariables.GlobalVariables.FindFsmBool(boolVariableFormat.Name).Value = boolVariableFormat.Value;
         }
 
-        foreach (var boolVariableFormat in val.Ints)
+        foreach (var intVariableFormat in format.Ints)
         {
-            if (boolVariableFormat == null)
+            if (intVariableFormat == null)
                 continue;
-            FsmVariables.GlobalVariables.FindFsmInt(boolVariableFormat.Name).Value = boolVariableFormat.Value;
+            FsmVariables.GlobalVariables.FindFsmInt(intVariableFormat.Name).Value = intVariableFormat.Value;
         }
     }
 }
