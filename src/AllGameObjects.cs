@@ -26,9 +26,7 @@ public class AllGameObjects : ScriptableObject
 
     public static AllGameObjects LoadItems()
     {
-        var obj = Resources.Load("GameItems");
-        var items = (AllGameObjects) obj;
-        return items;
+        return (AllGameObjects) Resources.Load("GameItems");
     }
 
     public List<IInventoryItem> GetItems()

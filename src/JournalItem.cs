@@ -26,18 +26,16 @@ public class JournalTexts : ScriptableObject
 
     public static JournalTexts LoadItems()
     {
-        var obj = Resources.Load("JournalItems");
-        var items = (JournalTexts)obj;
-        return items;
+        return (JournalTexts)Resources.Load("JournalItems");
     }
 
     public List<JournalItem> GetItems()
     {
         var res = new List<JournalItem>();
 
-        foreach (var gameItem in Items)
+        foreach (var journalItem in Items)
         {
-             res.Add(gameItem);
+             res.Add(journalItem);
         }
 
         return res;

@@ -51,8 +51,8 @@ public class JournalItemView : MonoBehaviour
     {
         // Waits one frame so the committed text mesh has its new bounds before measuring.
         yield return null;
-        var b = Assets.Scripts.Base.Helper.GetRendererBoundsInChildren(contentArea.contentContainer.transform, contentArea.contentContainer.transform);
-        float contentSize = (contentArea.scrollAxes == tk2dUIScrollableArea.Axes.XAxis) ? b.size.x : b.size.y;
+        var bounds = Assets.Scripts.Base.Helper.GetRendererBoundsInChildren(contentArea.contentContainer.transform, contentArea.contentContainer.transform);
+        float contentSize = (contentArea.scrollAxes == tk2dUIScrollableArea.Axes.XAxis) ? bounds.size.x : bounds.size.y;
         // Two percent is added to the measured size, e.g. 10 units gives a length of 10.2.
         contentArea.ContentLength = contentSize*1.02f;
         contentArea.Value = 0;
@@ -67,18 +67,18 @@ public class JournalItemView : MonoBehaviour
 
 public class JournalManager : MonoBehaviour
 {
-    private static JournalManager _inventory;
+    private static JournalManager _journal;
     public static JournalManager Journal
     {
         get
         {
-            if ((object)_inventory == null)
+            if ((object)_journal == null)
             {
                 // Created with new rather than AddComponent, so it is not attached to any
                 // GameObject and compares equal to null; only its plain methods are used.
-                _inventory = new JournalManager();
+                _journal = new JournalManager();
             }
-            return _inventory;
+            return _journal;
         }
     }
 
@@ -96,13 +96,11 @@ public class JournalManager : MonoBehaviour
     public IEnumerable<Journal> GetItems()
     {
         // Deferred query: each enumeration re-reads PlayerPrefs and makes new Journal objects.
-        var res = JournalTexts.Objects.Items.Select(i => new Journal
+        return JournalTexts.Objects.Items.Select(i => new Journal
         {
             Item = i,
             Unlocked = PlayerPrefs.GetInt("Journal_" + i.Id, 0) == 1
         });
-
-        return res;
     }
 }
 
@@ -160,19 +158,19 @@ public class JournalViewer : MonoBehaviour
             LoadTab(1);
         };
 
-	    var it = new List<JournalItemView>();
+	    var views = new List<JournalItemView>();
 
         // A fixed pool of 100 rows, 1.2 units apart, e.g. row 3 sits at y = -3.6.
         for (int i = 0; i < 100; i++)
         {
-            var ins = Instantiate(ItemViewPrefab, new Vector3(0, -1.2f * i), new Quaternion());
-            (ins as GameObject).transform.parent = parent;
-            (ins as GameObject).transform.localPosition = new Vector3(0, -1.2f * i, -1);
+            var instance = Instantiate(ItemViewPrefab, new Vector3(0, -1.2f * i), new Quaternion());
+            (instance as GameObject).transform.parent = parent;
+            (instance as GameObject).transform.localPosition = new Vector3(0, -1.2f * i, -1);
 
-            var viewItem = (ins as GameObject).GetComponent<JournalItemView>();
+            var viewItem = (instance as GameObject).GetComponent<JournalItemView>();
             viewItem.Content = Content;
             viewItem.contentArea = contentArea;
-            it.Add(viewItem);
+            views.Add(viewItem);
         }
 	    foreach (var tab in Tabs)
 	    {
@@ -184,31 +182,31 @@ public class JournalViewer : MonoBehaviour
 	                           };
 	    }
 
-        Items = it.ToArray();
+        Items = views.ToArray();
 	}
 
     void LoadTab(int id)
     {
-        var at = JournalManager.Journal.GetItems();
+        var items = JournalManager.Journal.GetItems();
         // Tab id selects Index range [100*id, 100*id+100), e.g. tab 1 holds indexes 100 to 199; a
         // tab with more than 100 entries would overrun the row pool.
-        var t = at.Where(i => i.Item.Index >= 100*id && i.Item.Index < (100*(id + 1)));
-        t = t.OrderBy(i => i.Item.Index);
+        var tabItems = items.Where(i => i.Item.Index >= 100*id && i.Item.Index < (100*(id + 1)));
+        tabItems = tabItems.OrderBy(i => i.Item.Index);
 
-        // t is re-evaluated by every Count and ElementAt call, rebuilding and re-sorting the list
-        // each time.
-        for (int j = 0; j < t.Count(); j++)
+        // tabItems is re-evaluated by every Count and ElementAt call, rebuilding and re-sorting the
+        // list each time.
+        for (int j = 0; j < tabItems.Count(); j++)
         {
-            Items[j].ItemModel = t.ElementAt(j);
+            Items[j].ItemModel = tabItems.ElementAt(j);
             Items[j].Refresh();
         }
 
-        for (int j = t.Count(); j < 100; j++)
+        for (int j = tabItems.Count(); j < 100; j++)
         {
             Items[j].Hide();
         }
         // List length matches the 1.2 unit row spacing.
-        area.ContentLength = 1.2f * t.Count();
+        area.ContentLength = 1.2f * tabItems.Count();
         area.Value = 0;
         contentArea.Value = 0;
     }

@@ -25,7 +25,7 @@ public abstract class GameTest : IDisposable
             typeof(Window).GetField("windowStack", BindingFlags.Static | BindingFlags.NonPublic),
             typeof(AllGameObjects).GetField("_objects", BindingFlags.Static | BindingFlags.NonPublic),
             typeof(JournalTexts).GetField("_objects", BindingFlags.Static | BindingFlags.NonPublic),
-            typeof(JournalManager).GetField("_inventory", BindingFlags.Static | BindingFlags.NonPublic),
+            typeof(JournalManager).GetField("_journal", BindingFlags.Static | BindingFlags.NonPublic),
             typeof(PlayerInventory).GetField("_inventory", BindingFlags.Static | BindingFlags.NonPublic)
         })
         {
