@@ -45,25 +45,24 @@ public class FSMVariableSaver : MonoBehaviour, ISaveable {
         // length as the name lists.
         BoolVariableFormat[] boolVars = new BoolVariableFormat[BoolVariables.Length];
         for ( int i = 0; i < BoolVariables.Length; i++ ) {
-            FsmBool var = fsm.FsmVariables.FindFsmBool( BoolVariables[i] );
-            if ( var.IsNone ) {
+            FsmBool boolVariable = fsm.FsmVariables.FindFsmBool( BoolVariables[i] );
+            if ( boolVariable.IsNone ) {
                 continue;
             }
-            boolVars[i] = new BoolVariableFormat {Name = BoolVariables[i], Value = var.Value};
+            boolVars[i] = new BoolVariableFormat {Name = BoolVariables[i], Value = boolVariable.Value};
         }
         IntVariableFormat[] intVars = new IntVariableFormat[IntVariables.Length];
         for (int i = 0; i < IntVariables.Length; i++ ) {
-            FsmInt var = fsm.FsmVariables.FindFsmInt(IntVariables[i]);
-            if ( var.IsNone ) {
+            FsmInt intVariable = fsm.FsmVariables.FindFsmInt(IntVariables[i]);
+            if ( intVariable.IsNone ) {
                 continue;
             }
-            intVars[i] = new IntVariableFormat { Name = IntVariables[i], Value = var.Value };
+            intVars[i] = new IntVariableFormat { Name = IntVariables[i], Value = intVariable.Value };
         }
 
         // Null slots are written into the JSON as nulls and skipped again on load.
         VariableFormat format = new VariableFormat {Bools = boolVars, Ints = intVars};
-        string json = JsonMapper.ToJson( format );
-        return json;
+        return JsonMapper.ToJson( format );
     }
 
     public void Deserialize( string node ) {

@@ -25,10 +25,10 @@ public class ObbDownloader : MonoBehaviour
 		}
 		else
 		{
-			string st2 = GooglePlayDownloader.GetMainOBBPath( expPath );
+			string mainPath = GooglePlayDownloader.GetMainOBBPath( expPath );
 			// A null main OBB path means the file is absent, so a download starts; polling runs
 			// either way.
-			if ( st2 == null )
+			if ( mainPath == null )
 			{
                 UnityEngine.Debug.Log("GooglePlayDownloader.FetchOBB ()");
 				GooglePlayDownloader.FetchOBB();

@@ -20,8 +20,8 @@ public class ParticleController : MonoBehaviour
         {
             // Polled once a second; once the FSM bool is true the particles stop and polling ends.
             yield return new WaitForSeconds(1f);
-            var var = FSM.FsmVariables.GetFsmBool(VarName);
-            if (var != null && var.Value)
+            var variable = FSM.FsmVariables.GetFsmBool(VarName);
+            if (variable != null && variable.Value)
             {
                 particleSystem.Stop();
                 break;

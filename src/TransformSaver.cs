@@ -34,8 +34,7 @@ public class TransformSaver : MonoBehaviour, ISaveable {
             Position = transform.position.Serialize(),
             Rotation = transform.eulerAngles.Serialize()
         };
-        string var = JsonMapper.ToJson(format);
-        return var;
+        return JsonMapper.ToJson(format);
     }
 
     public void Deserialize( string node ) {
